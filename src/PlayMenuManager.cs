@@ -21,6 +21,14 @@ public class PlayMenuManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The mode buttons: 0 practice, 1 Cup, 2 Championship, read by GameController.LoadMode.
+    /// </summary>
+    public void SetMode(int mode)
+    {
+        PlayerPrefs.SetInt("Mode", mode);
+    }
+
     private void Update()
     {
 

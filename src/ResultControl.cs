@@ -71,12 +71,12 @@ public class ResultControl : MonoBehaviour
 
             // Tournament modes only: after the last round a top-three place wins, earlier rounds
             // pass when the place is within PassNumber, and otherwise the player drops out; a
-            // final-round place of 3 or worse sets no text.
+            // final-round place worse than 3 sets no text.
             if (GameController.Instance.Mode > 0)
             {
                 if (GameController.Instance.RoundNumber >= GameController.Instance.RoundMax)
                 {
-                    if (GameController.Instance.PlayerPlace < 3)
+                    if (GameController.Instance.PlayerPlace <= 3)
                     {
                         WinorLose.text = "You Win!";
                         GameController.Instance.SndWin.Play();
