@@ -705,6 +705,7 @@ public class GameController : MonoBehaviour {
         
         TimeFail = 0;
         TimeRide = 0;
+        TimeFly = 0;
 
 
         MoveControl.Instance.StateControl(0);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -18,6 +19,7 @@ public class GameTests
     public GameTests()
     {
         PlayerPrefs.DeleteAll();
+        File.Delete("PlayerPrefs.txt");
         Time.timeScale = 1;
         Random.InitState(7);
         Program.Start();
@@ -73,6 +75,7 @@ public class GameTests
         Assert.Equal(3, Game.RoundMax);
 
         new GameObject("Swaper", typeof(SceneSwaper)).GetComponent<SceneSwaper>().NextScene();
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         PlayMenuManager menu = Object.FindObjectOfType<PlayMenuManager>();
         Assert.False(menu.Cup.activeSelf);
         Assert.True(menu.Champ.activeSelf);
@@ -127,6 +130,11 @@ public class GameTests
         ResultControl result = Object.FindObjectOfType<ResultControl>();
         Assert.Equal(((int)Game.Score).ToString(), result.Exp.text);
         Assert.Equal(10, PlayerSetup.Instance.Money_value);
+        Assert.Contains("Money\t10", File.ReadAllText("PlayerPrefs.txt"));
+        string record = Game.Distance.ToString("00.##");
+        Assert.Equal(record, PlayerPrefs.GetString("Trace1Distance"));
+        TropyManager.Instance.SetTrophyGame("Trace1", "1", "1");
+        Assert.Equal(record, PlayerPrefs.GetString("Trace1Distance"));
         Assert.Equal((int)Game.Score, (PlayerSetup.Instance.Lvl_value - 1) * 100 + PlayerSetup.Instance.Exp_value);
 
         int level = PlayerSetup.Instance.Lvl_value;
@@ -147,6 +155,7 @@ public class GameTests
         Run("results");
         ResultControl result = Object.FindObjectOfType<ResultControl>();
         Assert.Equal("You Pass", result.WinorLose.text);
+        Assert.True(Game.NextButton.activeSelf);
 
         Run("next");
         Assert.Equal(2, Game.RoundNumber);
@@ -154,6 +163,7 @@ public class GameTests
         Assert.Equal(90, Game.LowScore);
         Assert.Equal(Game.StartDistance, Game.Distance);
         Assert.Empty(Game.JudgeMark);
+        Assert.Equal(0, Game.TimeFly);
         Round();
         Assert.Equal(3, Game.JudgeMark.Count);
 

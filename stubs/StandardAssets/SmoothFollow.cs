@@ -17,10 +17,6 @@ namespace UnityStandardAssets.Utility
         /// </summary>
         void LateUpdate()
         {
-            if (target == null)
-            {
-                return;
-            }
             Vector3 away = behind ? target.forward * -1 : transform.position - target.position;
             away = new Vector3(away.x, 0, away.z).normalized;
             float wantedHeight = target.position.y + height;

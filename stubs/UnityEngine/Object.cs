@@ -149,7 +149,7 @@ namespace UnityEngine
             var component = (Component)System.Activator.CreateInstance(type);
             component.gameObject = this;
             components.Add(component);
-            if (component is MonoBehaviour behaviour && !loading)
+            if (component is MonoBehaviour behaviour)
             {
                 behaviour.Wake();
             }
@@ -319,11 +319,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Awake once, when the object is first active, then OnEnable.
+        /// Awake once, when the object is first active out of a scene being built, then OnEnable.
         /// </summary>
         internal void Wake()
         {
-            if (!gameObject.activeInHierarchy)
+            if (loading || !gameObject.activeInHierarchy)
             {
                 return;
             }
