@@ -141,15 +141,16 @@ public static class Program
     }
 
     /// <summary>
-    /// The screen as text: every shown text and picture, one line for the parts of one object.
+    /// The screen as text: every shown text, picture and red warning, one line for the parts of one
+    /// object.
     /// </summary>
     static void Show()
     {
         Console.WriteLine("Scene " + SceneManager.GetActiveScene().buildIndex + ", time scale " + Time.timeScale);
-        var parts = Object.FindObjectsOfType<Behaviour>().Where(b => b is Text || (b as Image)?.sprite != null);
+        var parts = Object.FindObjectsOfType<Behaviour>().Where(b => b is Text || b is Image image && (image.sprite != null || image.color.Equals(Color.red)));
         foreach (var group in parts.GroupBy(b => b.transform.parent))
         {
-            Console.WriteLine("  " + string.Join("  ", group.Select(b => b.gameObject.name + ": " + ((b as Text)?.text ?? ((Image)b).sprite.name))));
+            Console.WriteLine("  " + string.Join("  ", group.Select(b => b.gameObject.name + ": " + ((b as Text)?.text ?? ((Image)b).sprite?.name ?? "red"))));
         }
         Console.WriteLine("Sounds: " + string.Join(", ", Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying).Select(s => s.gameObject.name)));
         Animator animator = Object.FindObjectOfType<Animator>();
