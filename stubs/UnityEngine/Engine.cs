@@ -239,22 +239,17 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public float acceleration;
-        public Vector3 destination;
-        public bool isStopped;
 
         public void SetDestination(Vector3 target)
         {
-            destination = target;
         }
 
         public void Stop()
         {
-            isStopped = true;
         }
 
         public void Resume()
         {
-            isStopped = false;
         }
     }
 }

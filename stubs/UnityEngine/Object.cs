@@ -357,7 +357,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Frame()
         {
-            List<MonoBehaviour> live = FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+            List<MonoBehaviour> live = FindObjectsOfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour behaviour in live.Where(b => b.Live && started.Add(b)).ToList())
             {
                 behaviour.Send("Start");
