@@ -310,7 +310,10 @@ public static class Program
         new GameObject("Ads", typeof(GBNHZshow));
     }
 
-    static void Set(object target, string field, object value)
+    /// <summary>
+    /// A private field that the scene sets.
+    /// </summary>
+    public static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }

@@ -56,14 +56,9 @@ public class GameTests
         Run("wait 10.1", "enter FlyStart", "wait 1", "jump", "enter Fly", "wait 1", "enter FlyEnd", "wait 1", "land", "enter Ground", "enter UnderGround", "wait 4.1");
     }
 
-    static object Call(object target, string method, params object[] arguments)
+    static void Call(object target, string method, params object[] arguments)
     {
-        return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, arguments);
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, arguments);
     }
 
     [Fact]
@@ -245,13 +240,13 @@ public class GameTests
     {
         Open(1, 0);
         Run("wait 0.1");
-        Set(Game, "RotationArrow", 90f);
+        Program.Set(Game, "RotationArrow", 90f);
         Game.WindValue = 10;
         Game.CheckArrow();
         Assert.Equal(1, Game.windDirection);
         Assert.Equal(Color.white, Game.WindArrowImage.color);
         Assert.Equal(4, Game.WindValue);
-        Set(Game, "RotationArrow", 120f);
+        Program.Set(Game, "RotationArrow", 120f);
         Game.CheckArrow();
         Assert.Equal(-1, Game.windDirection);
         Assert.Equal(Color.red, Game.WindArrowImage.color);
