@@ -35,17 +35,18 @@ namespace UnityEngine.SceneManagement
         /// </summary>
         public static void LoadScene(int index)
         {
-            foreach (GameObject g in Object.all.ToList())
+            foreach (GameObject g in Object.all)
             {
-                Object.Destroy(g);
+                g.destroyed = true;
             }
+            Object.all.Clear();
             active = index;
             Object.loading = true;
             Builders[index]();
             Object.loading = false;
-            foreach (GameObject g in Object.all.ToList())
+            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>())
             {
-                g.Wake();
+                behaviour.Wake();
             }
         }
     }
