@@ -125,7 +125,7 @@ public class MoveControl : MonoBehaviour
                    
                     // If the ray hits nothing, temp keeps its last value, which starts as
                     // Target.rotation.
-                    temp = Quaternion.FromToRotation(transform.up, hitinfo.normal);
+                    temp = Quaternion.FromToRotation(transform.up, hitinfo.normal) * transform.rotation;
                     
                 }
                 // At 60 fps t is about 0.83. Below 20 fps t exceeds 1, which Lerp clamps, so the
@@ -184,7 +184,7 @@ public class MoveControl : MonoBehaviour
         // seconds at 0.6. Ground and UnderGround reset the scale to 1.
         Time.timeScale = TimeSlow;
         startfly = true;
-        transform.rotation = Quaternion.FromToRotation(transform.forward, Direction);
+        transform.rotation = Quaternion.FromToRotation(transform.forward, Direction) * transform.rotation;
         CameraFollow.height = 2;
         StartCoroutine(Timer());
         GameController.Instance.BeginFly = false;

@@ -70,8 +70,7 @@ public class ResultControl : MonoBehaviour
 
 
             // Tournament modes only: after the last round a top-three place wins, earlier rounds
-            // pass when the place is within PassNumber, and otherwise the player drops out; a
-            // final-round place worse than 3 sets no text.
+            // pass when the place is within PassNumber, and otherwise the player drops out.
             if (GameController.Instance.Mode > 0)
             {
                 if (GameController.Instance.RoundNumber >= GameController.Instance.RoundMax)
@@ -81,6 +80,11 @@ public class ResultControl : MonoBehaviour
                         WinorLose.text = "You Win!";
                         GameController.Instance.SndWin.Play();
                         GBNHZshow.Instance.Show("win");
+                    }
+                    else
+                    {
+                        WinorLose.text = "Drop out";
+                        GBNHZshow.Instance.Show("lose");
                     }
                 }
                 else if (GameController.Instance.PlayerPlace <= GameController.Instance.PassNumber)

@@ -89,7 +89,12 @@ public class GameTests
         Run("wait 0.2");
         Assert.True(Game.Ride);
 
-        Round();
+        Run("wait 10.1", "enter FlyStart", "wait 1", "jump");
+        // Pitched down the slope, as the ground alignment leaves the skier at take-off.
+        MoveControl.Instance.transform.eulerAngles = new Vector3(20, 0, 0);
+        Run("enter Fly", "wait 1", "enter FlyEnd", "wait 1", "land", "enter Ground", "enter UnderGround", "wait 4.1");
+        Vector3 facing = Vector3.Cross(MoveControl.Instance.transform.forward, MoveControl.Instance.Direction);
+        Assert.InRange(facing.x, -0.001f, 0.001f);
         Assert.True(Game.ClickDoneJump);
         Assert.True(Game.ClickDoneDown);
         Assert.True(Game.ScoresScreen.activeSelf);
@@ -167,6 +172,9 @@ public class GameTests
         result.Reset();
         Assert.Equal("You Win!", result.WinorLose.text);
         Assert.False(Game.NextButton.activeSelf);
+        Game.PlayerPlace = 4;
+        result.Reset();
+        Assert.Equal("Drop out", result.WinorLose.text);
 
         Game.RoundNumber = 1;
         Game.PlayerPlace = Game.PassNumber + 1;
