@@ -244,9 +244,9 @@ public class MoveControl : MonoBehaviour
         {
         // FindGameObjectsWithTag returns only active objects. Hiding them keeps this branch from
         // running twice, and ActiveColliders shows them again.
-        foreach (GameObject FlyEnd in GameObject.FindGameObjectsWithTag("Ground"))
+        foreach (GameObject obj in GameObject.FindGameObjectsWithTag("Ground"))
             {
-                FlyEnd.SetActive(false);
+                obj.SetActive(false);
             }
        
             CameraFollow.behind = false;
@@ -276,9 +276,9 @@ public class MoveControl : MonoBehaviour
             Time.timeScale = 1;
             StartCoroutine(Move());
             StartCoroutine(MoveScore());
-            foreach (GameObject FlyEnd in GameObject.FindGameObjectsWithTag("UnderGround"))
+            foreach (GameObject obj in GameObject.FindGameObjectsWithTag("UnderGround"))
             {
-                FlyEnd.SetActive(false);
+                obj.SetActive(false);
             }
         }
     }
