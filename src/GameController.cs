@@ -520,7 +520,7 @@ public class GameController : MonoBehaviour {
     {
             // Wind at the start and player level raise the gain; with windDirectionStart 1 and
             // level 5 this is (1+1/18)*(1+1), about 2.11.
-            float StatCoaf = (1+ ((float)windDirectionStart / 18f))*(1+PlayerSetup.Instance.Lvl_value/5f);        
+            float StatCoaf = (1+ (windDirectionStart / 18f))*(1+PlayerSetup.Instance.Lvl_value/5f);        
             float ArmoryCoaf = 1 + PlayerSetup.Instance.ArmoryLvl;
             // Press and balance percentages are penalties: each 5 points of percentage takes one
             // metre off.
@@ -751,8 +751,7 @@ public class GameController : MonoBehaviour {
     {
         if (!Up)
         {
-            Vector3 CircleScale = mask.transform.localScale;
-            if (CircleScale.x <= 1.2f)
+            if (mask.transform.localScale.x <= 1.2f)
             {
                 mask.transform.localScale += mask.transform.localScale * 0.01f;
             }
