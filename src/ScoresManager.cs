@@ -19,7 +19,7 @@ public class ScoresManager : MonoBehaviour
     }
     private static ScoresManager _instance;
 
-    // The name lists of LoadingSceneMgr.cs, one a nationality, in the order of Flags.
+    // The name lists of SecondNames.cs, one a nationality, in the order of Flags.
     static readonly System.Type[] Nations = { typeof(SecondNameKor), typeof(SecondNameNoR), typeof(SecondNamePol), typeof(SecondNameRus), typeof(SecondNameSwe), typeof(SecondNameUK) };
 
     public int MinScore;
