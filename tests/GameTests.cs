@@ -51,9 +51,11 @@ public class GameTests
     /// <summary>
     /// A whole jump, from the countdown to the leaderboard.
     /// </summary>
-    static void Round()
+    static void Round(System.Action atTakeOff = null)
     {
-        Run("wait 10.1", "enter FlyStart", "wait 1", "jump", "enter Fly", "wait 1", "enter FlyEnd", "wait 1", "land", "enter Ground", "enter UnderGround", "wait 4.1");
+        Run("wait 10.1", "enter FlyStart", "wait 1", "jump");
+        atTakeOff?.Invoke();
+        Run("enter Fly", "wait 1", "enter FlyEnd", "wait 1", "land", "enter Ground", "enter UnderGround", "wait 4.1");
     }
 
     static void Call(object target, string method, params object[] arguments)
@@ -89,10 +91,8 @@ public class GameTests
         Run("wait 0.2");
         Assert.True(Game.Ride);
 
-        Run("wait 10.1", "enter FlyStart", "wait 1", "jump");
         // Pitched down the slope, as the ground alignment leaves the skier at take-off.
-        MoveControl.Instance.transform.eulerAngles = new Vector3(20, 0, 0);
-        Run("enter Fly", "wait 1", "enter FlyEnd", "wait 1", "land", "enter Ground", "enter UnderGround", "wait 4.1");
+        Round(() => MoveControl.Instance.transform.eulerAngles = new Vector3(20, 0, 0));
         Vector3 facing = Vector3.Cross(MoveControl.Instance.transform.forward, MoveControl.Instance.Direction);
         Assert.InRange(facing.x, -0.001f, 0.001f);
         Assert.True(Game.ClickDoneJump);
